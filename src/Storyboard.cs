@@ -573,7 +573,7 @@ public class Storyboard : MonoBehaviour
 	/// </summary>
 	void resumeControl()
 	{
-		mcCamera.camera.enabled = true;
+		mcCamera.enabled = true;
 		freeCamera.SetActive(false);
 		mcController.enabled = true;
 		mcAnimator.Play("idle");
@@ -584,7 +584,7 @@ public class Storyboard : MonoBehaviour
 	/// </summary>
 	void disableControl()
 	{
-		mcCamera.camera.enabled = false;
+		mcCamera.enabled = false;
 		freeCamera.SetActive(true);
 		mcController.enabled = false;
 		mcAnimator.Play("idle");
@@ -629,8 +629,8 @@ public class Storyboard : MonoBehaviour
 		Transform newmoon = moon1.transform.FindChild("Point light");
 		newmoon.GetComponent<LanternBehaviourScript>().enabled = true;
 		Light newlight = newmoon.GetComponent<Light>();
-		newlight.light.intensity = 2.5f;
-		newlight.light.range = 80;
+		newlight.intensity = 2.5f;
+		newlight.range = 80;
 		moon1.transform.FindChild("Halo").GetComponent<Light>().enabled = false;
 		
 		yield return new WaitForSeconds(1);
