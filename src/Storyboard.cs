@@ -224,8 +224,7 @@ public class Storyboard : MonoBehaviour
 		iTweenEvent.GetEvent(freeCamera, "moveUp").Play();
 		yield return new WaitForSeconds(5);
 		
-		GameObject hidingspot = GameObject.Find("3hidingspot");
-		setPosition(player, hidingspot);
+		setPosition(player, GameObject.Find("3hidingspot"));
 		// Resets the move parameter so the controller's transitions do not pull the character out
 		// of the scripted CSrun state.
 		mcAnimator.SetInteger("move",0);
@@ -235,14 +234,12 @@ public class Storyboard : MonoBehaviour
 		mcAnimator.Play("CSwalklookup");
 		wiAnimator.Play("CShappy");
 		
-		GameObject sneak = GameObject.Find("3sneak");
-		setPosition(freeCamera, sneak);
+		setPosition(freeCamera, GameObject.Find("3sneak"));
 		yield return new WaitForSeconds(3);
 		enchant.SetActive(true);
 		yield return new WaitForSeconds(5);
 		
-		GameObject magic1cam1 = GameObject.Find("4cam1");
-		setPosition(freeCamera, magic1cam1);
+		setPosition(freeCamera, GameObject.Find("4cam1"));
 		wiAnimator.Play("CSstretch1");
 		yield return new WaitForSeconds(6);
 		iTweenEvent.GetEvent(freeCamera, "magic1rotate").Play();
@@ -288,8 +285,7 @@ public class Storyboard : MonoBehaviour
 		
 		sparkle.SetActive(false);
 		
-		GameObject mcpos5 = GameObject.Find("5mcpos");
-		setPosition(player, mcpos5);
+		setPosition(player, GameObject.Find("5mcpos"));
 		setPosition(freeCamera, GameObject.Find("5approach"));
 		yield return new WaitForSeconds(1);
 		
