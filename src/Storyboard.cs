@@ -484,7 +484,7 @@ public class Storyboard : MonoBehaviour
 		freeCamera.GetComponent<CameraFade>().StartFade(Color.black, 1);
 		yield return new WaitForSeconds(1.5f);
 		
-		// The level loads after two seconds. By then the fade has reached about 0.05 of its start,
+		// The level loads after two seconds. By then the fade has reached about 0.13 of its start,
 		// not silence.
 		StartCoroutine(FadeSound());
 		yield return new WaitForSeconds(2f);
